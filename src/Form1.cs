@@ -1659,6 +1659,7 @@ namespace ProcessGuardAngel
                if (this.lvWatchList.SelectedItems.Count > 0)
                {
                   wp = (Watched)this.lvWatchList.SelectedItems[0].Tag;
+                  _settings.WatchedApplications.Remove(wp.ApplicationName);
                   wp.RestartDelayMinutes = Convert.ToInt16(this.textRDelay.Text);
                   wp.StartUpDelayMinutes = Convert.ToInt16(this.textSDelay.Text);
                   wp.ApplicationName = this.textName.Text;

@@ -1310,13 +1310,13 @@ namespace ProcessGuardAngel
 								if (!wn.WDog.RestartApplication())
                         {
 									Logger.LogError(wn.WDog.LastErrorLocation, wn.WDog.LastException);
-                           PopulateLog(lvLog, wn.WDog.LastErrorLocation +" "+ wn.WDog.LastException.ToString()); 	
-									if (wn.contingency.AfterRetryCount == wn.WDog.CountRecentStarts)
+                           PopulateLog(lvLog, wn.WDog.LastErrorLocation +" "+ wn.WDog.LastException); 	
+									if (wn.contingency.AfterRetryCount == wn.WDog.CountRestartAttempts)
 									{
 										if (wn.contingency.Action.Equals("RestartComputer"))
 										{
-											Logger.LogInfo(string.Format("try restarting device after failure to restart {0} after {1} tries",wn.ApplicationName,wn.WDog.CountRecentStarts));
-                                 PopulateLog(lvLog, String.Format(rm.GetString("RestartComputerInfo"),wn.WDog.CountRecentStarts,wn.ApplicationName)); 
+											Logger.LogInfo(string.Format("try restarting device after failure to restart {0} after {1} tries",wn.ApplicationName,wn.WDog.CountRestartAttempts));
+                                 PopulateLog(lvLog, String.Format(rm.GetString("RestartComputerInfo"),wn.WDog.CountRestartAttempts,wn.ApplicationName)); 
                                  RebootComputer();
 										}
 									}
@@ -1341,7 +1341,7 @@ namespace ProcessGuardAngel
                               if (!wn.WDog.RestartApplication())
                               {
                                  Logger.LogError(wn.WDog.LastErrorLocation, wn.WDog.LastException);
-                                 PopulateLog(lvLog, wn.WDog.LastErrorLocation + " " + wn.WDog.LastException.ToString()); 	
+                                 PopulateLog(lvLog, wn.WDog.LastErrorLocation + " " + wn.WDog.LastException); 	
                               }
                               else
                               {

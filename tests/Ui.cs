@@ -97,6 +97,18 @@ namespace Tests
 				yield return f;
 		}
 
+		/// <summary>
+		/// Pumps the window messages until done, ten seconds at the most.
+		/// </summary>
+		public static void WaitFor(Func<bool> done)
+		{
+			for (int i = 0; i < 1000 && !done(); i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+		}
+
 		public static string Text(string name)
 		{
 			return new System.Resources.ResourceManager("ProcessGuardAngel.Properties.Resources", typeof(Form1).Assembly).GetString(name);

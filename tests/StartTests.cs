@@ -39,6 +39,9 @@ namespace Tests
 				Assert.Equal(new string[] { "开始监护", "共监护 2 个进程" }, Ui.Log(form).ToArray());
 				Assert.Equal(2, Ui.Get<ListView>(form, "lvWatchList").Items.Count);
 				Assert.Contains("INFO 共监护 2 个进程", File.ReadAllText(Path.Combine(Ui.Dir, "logs", "log.txt")));
+				Ui.Click(form, "timer1_Tick");
+				Assert.StartsWith("现在:" + DateTime.Now.ToString().Substring(0, 10), Ui.Get<ToolStripStatusLabel>(form, "tslNow").Text);
+				Assert.StartsWith("运行中:00:00:", Ui.Get<ToolStripStatusLabel>(form, "tslTotalTime").Text);
 			}
 		}
 	
@@ -94,6 +97,10 @@ namespace Tests
 				Ui.Get<ComboBox>(form, "comboRebootHour").Text = "5";
 				Ui.Get<CheckBox>(form, "checkStartWithWindows").Checked = true;
 				Assert.Empty(Ui.Click(form, "btnSave_Click"));
+				ComboBox configSet = Ui.Get<ComboBox>(form, "comboConfigSetFile");
+				configSet.Text = "other.xml";
+				Assert.Equal(new string[] { Ui.Text("RestartInfo") }, Ui.Click(form, "btnSave_Click"));
+				Assert.Equal("wampserver.xml", configSet.Text);
 			}
 			Settings.Default.Reload();
 			Assert.Equal(new int[] { 2, 1000, 3, 5 }, new int[] { Settings.Default.StartStyle, Settings.Default.LogLength, Settings.Default.RebootDays, Settings.Default.RebootHour });
@@ -101,6 +108,8 @@ namespace Tests
 			Assert.Equal(Application.StartupPath + "\\ProcessGuardAngel.exe", run.GetValue("ProcessGuardAngel"));
 			using (Form1 form = Ui.Start())
 			{
+				Ui.WaitFor(() => !Ui.Get<Timer>(form, "timerHideStartup").Enabled);
+				Assert.True(form.Visible && !Ui.Get<NotifyIcon>(form, "notifyIcon1").Visible);
 				Assert.True(Ui.Get<RadioButton>(form, "rbStartHide").Checked);
 				Assert.True(Ui.Get<CheckBox>(form, "checkStartWithWindows").Checked);
 				Assert.Equal("1000 3 5", Ui.Get<ComboBox>(form, "comboLogLength").Text + " " + Ui.Get<ComboBox>(form, "comboRebootDays").Text + " " + Ui.Get<ComboBox>(form, "comboRebootHour").Text);

@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using ProcessGuardAngel;
-using ProcessGuardAngel.Properties;
 using Xunit;
 
 namespace Tests
@@ -15,15 +12,9 @@ namespace Tests
 		public LanguageTests()
 		{
 			Ui.FirstStart();
-			Watched w = new Watched();
-			w.ApplicationName = "svcL";
-			w.WDog.ApplicationType = "Service";
-			w.contingency.Action = "NoAction";
+			Watched w = Ui.Entry("svcL", "Service", "");
 			w.contingency.AfterRetryCount = 5;
-			Dictionary<string, Watched> list = new Dictionary<string, Watched>();
-			list.Add(w.ApplicationName, w);
-			new WatchDogSettings().Save(list, Path.Combine(Ui.Dir, "config", "lang.xml"));
-			Settings.Default.ConfigSetFile = "lang.xml";
+			Ui.WatchList("lang.xml", w);
 		}
 
 		public void Dispose()

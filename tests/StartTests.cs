@@ -19,16 +19,7 @@ namespace Tests
 		[Fact]
 		public void StartShowsTabsCaptionAndLoadedList()
 		{
-			Dictionary<string, Watched> list = new Dictionary<string, Watched>();
-			foreach (string name in new string[] { "svcA", "svcB" })
-			{
-				Watched w = new Watched();
-				w.ApplicationName = name;
-				w.WDog.ApplicationType = "Service";
-				list.Add(name, w);
-			}
-			new WatchDogSettings().Save(list, Path.Combine(Ui.Dir, "config", "two.xml"));
-			Settings.Default.ConfigSetFile = "two.xml";
+			Ui.WatchList("two.xml", Ui.Entry("svcA", "Service", ""), Ui.Entry("svcB", "Service", ""));
 
 			using (Form1 form = Ui.Start())
 			{

@@ -31,6 +31,28 @@ namespace Tests
 			File.Delete(Path.Combine(Dir, "license.bin"));
 		}
 
+		public static Watched Entry(string name, string type, string path)
+		{
+			Watched w = new Watched();
+			w.ApplicationName = w.WDog.ApplicationName = name;
+			w.WDog.ApplicationType = type;
+			w.WDog.ApplicationPath = path;
+			w.contingency.Action = "NoAction";
+			return w;
+		}
+
+		/// <summary>
+		/// Saves the entries as config/file and makes it the watch list of the next start.
+		/// </summary>
+		public static void WatchList(string file, params Watched[] entries)
+		{
+			Dictionary<string, Watched> watched = new Dictionary<string, Watched>();
+			foreach (Watched w in entries)
+				watched.Add(w.ApplicationName, w);
+			new WatchDogSettings().Save(watched, Path.Combine(Dir, "config", file));
+			ProcessGuardAngel.Properties.Settings.Default.ConfigSetFile = file;
+		}
+
 		public static Form1 Start(List<string> dialogs = null)
 		{
 			Form1 form = new Form1();

@@ -17,7 +17,6 @@ namespace Tests
 		public WatchTests()
 		{
 			Ui.FirstStart();
-			Settings.Default.ConfigSetFile = "watch.xml";
 			Directory.CreateDirectory(services);
 			Environment.SetEnvironmentVariable("SERVICES_DIR", services);
 			Dispose();
@@ -34,21 +33,8 @@ namespace Tests
 
 		Form1 StartWith(params Watched[] entries)
 		{
-			Dictionary<string, Watched> watched = new Dictionary<string, Watched>();
-			foreach (Watched w in entries)
-				watched.Add(w.ApplicationName, w);
-			new WatchDogSettings().Save(watched, list);
+			Ui.WatchList("watch.xml", entries);
 			return Ui.Start();
-		}
-
-		static Watched Entry(string name, string type, string path)
-		{
-			Watched w = new Watched();
-			w.ApplicationName = w.WDog.ApplicationName = name;
-			w.WDog.ApplicationType = type;
-			w.WDog.ApplicationPath = path;
-			w.contingency.Action = "NoAction";
-			return w;
 		}
 
 		static Watched Watched(Form1 form, string name)
@@ -135,7 +121,7 @@ namespace Tests
 		[Fact]
 		public void ProgramIsStartedAndRestartedAfterItStops()
 		{
-			using (Form1 form = StartWith(Entry("xeyes", "Application", "/usr/bin/xeyes")))
+			using (Form1 form = StartWith(Ui.Entry("xeyes", "Application", "/usr/bin/xeyes")))
 			{
 				Assert.Contains("xeyes " + Ui.Text("StartedSucess"), Tick(form));
 				Assert.Equal(Ui.Text("Running"), Status(form, 0));
@@ -150,7 +136,7 @@ namespace Tests
 		public void ServiceIsStartedAndRestartedAfterItStops()
 		{
 			Service("svc1", "STOPPED");
-			using (Form1 form = StartWith(Entry("svc1", "Service", "")))
+			using (Form1 form = StartWith(Ui.Entry("svc1", "Service", "")))
 			{
 				Assert.Equal(Ui.Text("NotRunning"), Status(form, 0));
 				Assert.Contains("svc1 " + Ui.Text("StartedSucess"), Tick(form));
@@ -166,7 +152,7 @@ namespace Tests
 		public void RunningServiceIsRestartedWhenItsDaysHavePassed()
 		{
 			Service("svc2", "RUNNING");
-			Watched entry = Entry("svc2", "Service", "");
+			Watched entry = Ui.Entry("svc2", "Service", "");
 			entry.RestartDays = 1;
 			entry.RestartHour = (short)DateTime.Now.Hour;
 			using (Form1 form = StartWith(entry))
@@ -183,7 +169,7 @@ namespace Tests
 		{
 			StringWriter console = new StringWriter();
 			Console.SetOut(console);
-			Watched entry = Entry("ghost", "Service", "");
+			Watched entry = Ui.Entry("ghost", "Service", "");
 			entry.contingency.AfterRetryCount = 2;
 			entry.contingency.Action = "RestartComputer";
 			using (Form1 form = StartWith(entry))

@@ -29,7 +29,7 @@ namespace Tests
 				Assert.Equal(3, tab.TabPages.Count);
 				Assert.Equal(new string[] { "开始监护", "共监护 2 个进程" }, Ui.Log(form).ToArray());
 				Assert.Equal(2, Ui.Get<ListView>(form, "lvWatchList").Items.Count);
-				Assert.Contains("INFO 共监护 2 个进程", File.ReadAllText(Path.Combine(Ui.Dir, "logs", "log.txt")));
+				Assert.Contains("INFO 共监护 2 个进程", Ui.LogFile());
 				Ui.Click(form, "timer1_Tick");
 				Assert.StartsWith("现在:" + DateTime.Now.ToString().Substring(0, 10), Ui.Get<ToolStripStatusLabel>(form, "tslNow").Text);
 				Assert.StartsWith("运行中:00:00:", Ui.Get<ToolStripStatusLabel>(form, "tslTotalTime").Text);

@@ -136,6 +136,15 @@ namespace Tests
 			return new System.Resources.ResourceManager("ProcessGuardAngel.Properties.Resources", typeof(Form1).Assembly).GetString(name);
 		}
 
+		/// <summary>
+		/// The program's log file, read so that the Logger may go on appending to it meanwhile.
+		/// </summary>
+		public static string LogFile()
+		{
+			using (StreamReader reader = new StreamReader(new FileStream(Path.Combine(Dir, "logs", "log.txt"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+				return reader.ReadToEnd();
+		}
+
 		public static List<string> Log(Form1 form)
 		{
 			List<string> lines = new List<string>();

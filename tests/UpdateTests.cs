@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -98,8 +97,7 @@ namespace Tests
 			Assert.False(seen[1].NewVersionAvailable);
 			Assert.True(seen[1].CurrentVersionCanUse);
 
-			string log = Path.Combine(Ui.Dir, "logs", "log.txt");
-			Func<int> failures = () => File.ReadAllText(log).Split(new string[] { "ERROR UpdateManager" }, StringSplitOptions.None).Length;
+			Func<int> failures = () => Ui.LogFile().Split(new string[] { "ERROR UpdateManager" }, StringSplitOptions.None).Length;
 			int before = failures();
 			Settings.Default.UpdateUrl = "http://127.0.0.1:" + FreePort() + "/";
 			UpdateManager.BeginCheckForUpdates(null, "");

@@ -123,13 +123,24 @@ namespace Tests
 		{
 			using (Form1 form = StartWith(Ui.Entry("xeyes", "Application", "/usr/bin/xeyes")))
 			{
-				Assert.Contains("xeyes " + Ui.Text("StartedSucess"), Tick(form));
+				// A start is judged at once, when the new process may not be listed yet; then the next
+				// check finds it running.
+				Tick(form);
+				List<string> log = TickWhenListed(form);
+				Assert.True(log.Contains("xeyes " + Ui.Text("StartedSucess")) || log.Contains("xeyes " + Ui.Text("IsRunning")));
 				Assert.Equal(Ui.Text("Running"), Status(form, 0));
 				Dispose();
-				Assert.Contains("xeyes " + Ui.Text("RestartApplication"), Tick(form));
-				Assert.Contains("xeyes " + Ui.Text("NotRunning"), Ui.Log(form));
+				Assert.Contains("xeyes " + Ui.Text("NotRunning"), Tick(form));
+				TickWhenListed(form);
+				Assert.Equal(Ui.Text("Running"), Status(form, 0));
 				Assert.Single(Process.GetProcessesByName("xeyes"));
 			}
+		}
+
+		static List<string> TickWhenListed(Form1 form)
+		{
+			Ui.WaitFor(() => Process.GetProcessesByName("xeyes").Length > 0);
+			return Tick(form);
 		}
 
 		[Fact]

@@ -127,7 +127,7 @@ namespace ProcessGuardAngel
 		private void btnOk_Click(object sender, EventArgs e)
 		{
 			string regNumber = textRegNumber.Text.Trim();
-			if (regNumber == string.Empty || !(CheckRegHead(textMachineCode.Text, regNumber, "PersonalLicense") || CheckRegHead(textMachineCode.Text, regNumber, "BusinessLicense")))
+			if (!(CheckRegHead(textMachineCode.Text, regNumber, "PersonalLicense") || CheckRegHead(textMachineCode.Text, regNumber, "BusinessLicense")))
 			{
 				MessageBox.Show(rm.GetString("RegNumberWrong"));
 				return;

@@ -1652,6 +1652,14 @@ namespace ProcessGuardAngel
          {
             MessageBox.Show(rm.GetString("PleaseInputPath"));
          }
+         else if (!DelaysAreNumbers())
+         {
+            MessageBox.Show(rm.GetString("PleaseInputDelay"));
+         }
+         else if (this.lvWatchList.SelectedItems.Count > 0 && textName.Text != ((Watched)this.lvWatchList.SelectedItems[0].Tag).ApplicationName && _settings.WatchedApplications.ContainsKey(textName.Text))
+         {
+            MessageBox.Show(rm.GetString("AlreadyExitCanNotAddAgain"));
+         }
          else
          {
             try
@@ -1715,6 +1723,12 @@ namespace ProcessGuardAngel
                MessageBox.Show(ex.ToString());
             }
          }
+      }
+
+      private bool DelaysAreNumbers()
+      {
+         short delay;
+         return Int16.TryParse(textRDelay.Text, out delay) && Int16.TryParse(textSDelay.Text, out delay);
       }
 
       private void comboType_SelectedIndexChanged(object sender, EventArgs e)
@@ -1822,6 +1836,10 @@ namespace ProcessGuardAngel
          else if (_settings.WatchedApplications.ContainsKey(textName.Text))
          {
             MessageBox.Show(rm.GetString("AlreadyExitCanNotAddAgain"));
+         }
+         else if (!DelaysAreNumbers())
+         {
+            MessageBox.Show(rm.GetString("PleaseInputDelay"));
          }
          else
          {

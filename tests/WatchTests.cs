@@ -78,6 +78,10 @@ namespace Tests
 				name.Text = "xeyes";
 				Assert.Equal(new string[] { Ui.Text("PleaseInputPath") }, Ui.Click(form, "btnAdd_Click"));
 				path.Text = "/usr/bin/xeyes";
+				TextBox delay = Ui.Get<TextBox>(form, "textSDelay");
+				delay.Text = "";
+				Assert.Equal(new string[] { Ui.Text("PleaseInputDelay") }, Ui.Click(form, "btnAdd_Click"));
+				delay.Text = "0";
 				Assert.Empty(Ui.Click(form, "btnAdd_Click"));
 				Assert.Equal(new string[] { Ui.Text("AlreadyExitCanNotAddAgain") }, Ui.Click(form, "btnAdd_Click"));
 				type.SelectedIndex = 1;
@@ -100,6 +104,17 @@ namespace Tests
 				Assert.Equal(new string[] { "svc1", "xclock" }, Sorted(saved.WatchedApplications.Keys));
 				Assert.Equal("/usr/bin/xclock", saved.WatchedApplications["xclock"].WDog.ApplicationPath);
 				Assert.Equal(2, rows.Items.Count);
+
+				// Renaming onto the other entry, or a delay that is no number, changes nothing.
+				rows.Items[0].Selected = true;
+				name.Text = rows.Items[1].Text;
+				Assert.Equal(new string[] { Ui.Text("AlreadyExitCanNotAddAgain") }, Ui.Click(form, "btnOk_Click"));
+				name.Text = rows.Items[0].Text;
+				delay.Text = "x";
+				Assert.Equal(new string[] { Ui.Text("PleaseInputDelay") }, Ui.Click(form, "btnOk_Click"));
+				Assert.Equal(new string[] { "svc1", "xclock" }, Sorted(Ui.Get<WatchDogSettings>(form, "_settings").WatchedApplications.Keys));
+				saved.Load(list);
+				Assert.Equal(2, saved.WatchedApplications.Count);
 
 				name.Text = "";
 				Assert.Equal(new string[] { Ui.Text("PleaseInputApplicationOrServiceName") }, Ui.Click(form, "btnOk_Click"));

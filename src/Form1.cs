@@ -1394,7 +1394,7 @@ namespace ProcessGuardAngel
          }
          else if (Properties.Settings.Default.StartStyle == 2)
          {
-            this.Visible = true;
+            this.Visible = false;
             notifyIcon1.Visible = false;
          }
       }

@@ -100,7 +100,7 @@ namespace Tests
 			using (Form1 form = Ui.Start())
 			{
 				Ui.WaitFor(() => !Ui.Get<Timer>(form, "timerHideStartup").Enabled);
-				Assert.True(form.Visible && !Ui.Get<NotifyIcon>(form, "notifyIcon1").Visible);
+				Assert.False(form.Visible || Ui.Get<NotifyIcon>(form, "notifyIcon1").Visible);
 				Assert.True(Ui.Get<RadioButton>(form, "rbStartHide").Checked);
 				Assert.True(Ui.Get<CheckBox>(form, "checkStartWithWindows").Checked);
 				Assert.Equal("1000 3 5", Ui.Get<ComboBox>(form, "comboLogLength").Text + " " + Ui.Get<ComboBox>(form, "comboRebootDays").Text + " " + Ui.Get<ComboBox>(form, "comboRebootHour").Text);

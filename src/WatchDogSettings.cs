@@ -248,6 +248,9 @@ namespace ProcessGuardAngel
 					sb.Append("<restart_delay_minutes>");
 					sb.Append(w.RestartDelayMinutes.ToString());
 					sb.Append("</restart_delay_minutes>");
+					sb.Append("<success_minutes>");
+					sb.Append(w.SuccessMinutes.ToString());
+					sb.Append("</success_minutes>");
 					sb.Append("<retry_threshhold>");
 					sb.Append(w.contingency.AfterRetryCount.ToString());
 					sb.Append("</retry_threshhold>");

@@ -25,9 +25,11 @@ namespace Tests
 			Assert.Equal(Environment.SystemDirectory + "/x", w.WDog.ApplicationPath);
 			Assert.Equal(new int[] { 5, -1, 0, 3 }, new int[] { w.SuccessMinutes, w.RestartDays, w.StartUpDelayMinutes, w.MinRetriesForContingency });
 
+			w.SuccessMinutes = 7;
 			settings.Save(settings.WatchedApplications, file);
 			Assert.True(settings.Load(file));
-			Assert.Equal("Service", settings.WatchedApplications["a & b"].WDog.ApplicationType);
+			w = settings.WatchedApplications["a & b"];
+			Assert.Equal("Service 7", w.WDog.ApplicationType + " " + w.SuccessMinutes);
 
 			Assert.False(Load(settings, svc + svc));
 			Assert.Single(settings.WatchedApplications);

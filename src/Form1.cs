@@ -1783,7 +1783,6 @@ namespace ProcessGuardAngel
             try
             {
                Run.SetValue(name, path);
-               HKLM.Close();
             }
             catch (Exception ex)
             {
@@ -1795,12 +1794,13 @@ namespace ProcessGuardAngel
             try
             {
                Run.DeleteValue(name);
-               HKLM.Close();
             }
             catch
             {
             }
          }
+         Run.Close();
+         HKLM.Close();
       }
 
       private void tab_SelectedIndexChanged(object sender, EventArgs e)
@@ -1934,9 +1934,9 @@ namespace ProcessGuardAngel
          }
          Properties.Settings.Default.UpdateCheck = checkDay;
          int logLen = -1;
-         if (comboLogLength.Text != rm.GetString("Never"))
+         if (comboLogLength.Text != rm.GetString("Never") && !int.TryParse(comboLogLength.Text, out logLen))
          {
-            logLen = int.Parse(comboLogLength.Text);
+            logLen = Properties.Settings.Default.LogLength;
          }
          Properties.Settings.Default.LogLength = logLen;        
 

@@ -371,7 +371,10 @@ namespace ProcessGuardAngel
 			proc.StartInfo.RedirectStandardError = true;
 			proc.StartInfo.CreateNoWindow = true;
 			proc.Start();
-			return proc.StandardOutput.ReadToEnd();
+			string res = proc.StandardOutput.ReadToEnd();
+			proc.WaitForExit();
+			proc.Close();
+			return res;
 		}
 		/// <summary>
 		/// The parameter is the service name passed to sc query.
@@ -387,6 +390,8 @@ namespace ProcessGuardAngel
 			proc.StartInfo.CreateNoWindow = true;
 			proc.Start();
 			string res = proc.StandardOutput.ReadToEnd();
+			proc.WaitForExit();
+			proc.Close();
 			// Output containing RUNNING after its first character means running. Output without
 			// it, such as for an unknown service, returns false.
 			if (res.IndexOf("RUNNING") >0)

@@ -379,11 +379,11 @@ namespace ProcessGuardAngel
 		/// <summary>
 		/// The parameter is the service name passed to sc query.
 		/// </summary>
-		public bool IsServiceRunning(string command)
+		public bool IsServiceRunning(string serviceName)
 		{
 			Process proc = new Process();
 			proc.StartInfo.FileName = "sc.exe";
-			proc.StartInfo.Arguments = "query " + QuoteArgument(command);
+			proc.StartInfo.Arguments = "query " + QuoteArgument(serviceName);
 			proc.StartInfo.UseShellExecute = false;
 			proc.StartInfo.RedirectStandardOutput = true;
 			proc.StartInfo.RedirectStandardError = true;

@@ -283,13 +283,13 @@ namespace ProcessGuardAngel
 		/// Every caught error in this class passes through here. Listeners get the location with a
 		/// Settings: prefix, for example Settings:Load.
 		/// </summary>
-		private void OnErrorGenerated(string logevent, Exception ex)
+		private void OnErrorGenerated(string codeLocation, Exception ex)
 		{
 			LastException = ex;
-			LastErrorLocation = logevent;
+			LastErrorLocation = codeLocation;
 
 			if (LogErrorGenerated != null)
-				LogErrorGenerated("Settings:" + logevent, ex);
+				LogErrorGenerated("Settings:" + codeLocation, ex);
 		}
 
 		/// <summary>

@@ -1150,7 +1150,6 @@ namespace ProcessGuardAngel
          tab.TabPages.Remove(tabHelp);
 			Logger.LogInfo(rm.GetString("StartWatchDog"));
          PopulateLog(lvLog, rm.GetString("StartWatchDog")); 	
-			DateTime dt = DateTime.Now;
          Logger.LogInfo(string.Format(rm.GetString("GuideProcessTotal"), _settings.WatchedApplications.Count));
          PopulateLog(lvLog, string.Format(rm.GetString("GuideProcessTotal"), _settings.WatchedApplications.Count)); 	
          CheckForLicense();
@@ -1446,7 +1445,7 @@ namespace ProcessGuardAngel
 	   {
          if (str == null)
             return;
-         ListViewItem view2 = view.Items.Add(new ListViewItem(new string[] { DateTime.Now.ToString(), str }));
+         view.Items.Add(new ListViewItem(new string[] { DateTime.Now.ToString(), str }));
          if (Properties.Settings.Default.LogLength != -1 && view.Items.Count > Properties.Settings.Default.LogLength)
          {
             view.Items.Clear();
@@ -1525,7 +1524,6 @@ namespace ProcessGuardAngel
 
          checkStartWithWindows.Checked = Properties.Settings.Default.StartWithWindows;
 
-         TimeSpan checkDay = new TimeSpan(TimeSpan.MaxValue.Ticks);
          comboUpdateCheck.Items.Clear();
          comboUpdateCheck.Items.Add(rm.GetString("ApplicationStart"));
          comboUpdateCheck.Items.Add(rm.GetString("OneWeek"));
